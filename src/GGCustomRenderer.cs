@@ -18,7 +18,7 @@ public class GGCustomRenderer : MonoBehaviour
 	/// <summary>
 	/// Scene slots wrap around: Hra 7 to Hra 12 reuse slots 0 to 5, and Hra 13 reuses slot 5.
 	/// </summary>
-	string[] stringy = {"float-3325","float-3324","float-3323","float-3322","float-3321","float-3320"};
+	string[] slotUnitIds = {"float-3325","float-3324","float-3323","float-3322","float-3321","float-3320"};
 
     /// <summary>
     /// GetFloat returns 0 when the key is absent, so ads show unless the preference is exactly 1.
@@ -98,31 +98,31 @@ public class GGCustomRenderer : MonoBehaviour
         {
 			// A scene outside this list keeps the unitId set in the inspector.
 			if (SceneManager.GetActiveScene().name == "Hra") {
-				unitId = stringy [0];
+				unitId = slotUnitIds [0];
 			} else if (SceneManager.GetActiveScene().name == "Hra 2") {
-				unitId = stringy [1];
+				unitId = slotUnitIds [1];
 			}else if (SceneManager.GetActiveScene().name == "Hra 3") {
-				unitId = stringy [2];
+				unitId = slotUnitIds [2];
 			}else if (SceneManager.GetActiveScene().name == "Hra 4") {
-				unitId = stringy [3];
+				unitId = slotUnitIds [3];
 			}else if (SceneManager.GetActiveScene().name == "Hra 5") {
-				unitId = stringy [4];
+				unitId = slotUnitIds [4];
 			}else if (SceneManager.GetActiveScene().name == "Hra 6") {
-				unitId = stringy [5];
+				unitId = slotUnitIds [5];
 			}else if (SceneManager.GetActiveScene().name == "Hra 7") {
-				unitId = stringy [0];
+				unitId = slotUnitIds [0];
 			}else if (SceneManager.GetActiveScene().name == "Hra 8") {
-				unitId = stringy [1];
+				unitId = slotUnitIds [1];
 			}else if (SceneManager.GetActiveScene().name == "Hra 9") {
-				unitId = stringy [2];
+				unitId = slotUnitIds [2];
 			}else if (SceneManager.GetActiveScene().name == "Hra 10") {
-				unitId = stringy [3];
+				unitId = slotUnitIds [3];
 			}else if (SceneManager.GetActiveScene().name == "Hra 11") {
-				unitId = stringy [4];
+				unitId = slotUnitIds [4];
 			}else if (SceneManager.GetActiveScene().name == "Hra 12") {
-				unitId = stringy [5];
+				unitId = slotUnitIds [5];
 			}else if (SceneManager.GetActiveScene().name == "Hra 13") {
-				unitId = stringy [5];
+				unitId = slotUnitIds [5];
 			}
         }
 
