@@ -9,11 +9,11 @@ using GreedyGame.Runtime;
 public class GGCustomRenderer : MonoBehaviour
 {
 
-    private MeshRenderer rawImage;
+    private MeshRenderer meshRenderer;
     public Texture defaultTexture;
     public string unitId;
     public bool ngui;
-	private UITexture sprite;
+	private UITexture uiTexture;
     public bool parent;
 	/// <summary>
 	/// Scene slots wrap around: Hra 7 to Hra 12 reuse slots 0 to 5, and Hra 13 reuses slot 5.
@@ -145,15 +145,15 @@ public class GGCustomRenderer : MonoBehaviour
                 // With ngui set the object needs a UITexture; otherwise it needs a MeshRenderer.
                 if (ngui)
                 {
-                    sprite = GetComponent<UITexture>();
-                    sprite.mainTexture = brandedTexture;
+                    uiTexture = GetComponent<UITexture>();
+                    uiTexture.mainTexture = brandedTexture;
                 }
                 else
                 {
-                    rawImage = GetComponent<MeshRenderer>();
+                    meshRenderer = GetComponent<MeshRenderer>();
                     // Reading material gives this renderer its own material copy, so objects
                     // sharing the material keep their texture.
-                    rawImage.material.mainTexture = brandedTexture;
+                    meshRenderer.material.mainTexture = brandedTexture;
                 }
             }
             // In case of no ad available, the ad will be reverted to the default texture
@@ -161,13 +161,13 @@ public class GGCustomRenderer : MonoBehaviour
             {
                 if (ngui)
                 {
-                    sprite = GetComponent<UITexture>();
-                    sprite.mainTexture = defaultTexture;
+                    uiTexture = GetComponent<UITexture>();
+                    uiTexture.mainTexture = defaultTexture;
                 }
                 else
                 {
-                    rawImage = GetComponent<MeshRenderer>();
-                    rawImage.material.mainTexture = defaultTexture;
+                    meshRenderer = GetComponent<MeshRenderer>();
+                    meshRenderer.material.mainTexture = defaultTexture;
                 }
             }
 
